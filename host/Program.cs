@@ -163,6 +163,7 @@ public static class Program
             if (go.GetComponent<TextMesh>() is TextMesh mesh) line += " \"" + mesh.text + "\"";
             if (go.GetComponent<Animator>() is Animator animator && animator.state != "") line += " [" + animator.state + (animator.enabled ? "]" : ", off]");
             if (go.GetComponent<Renderer>() is Renderer renderer && renderer.sharedMaterial != null) line += " material " + renderer.sharedMaterial.name;
+            if (go.GetComponent<AudioSource>() is AudioSource source && source.mute) line += " (muted)";
             if (go.GetComponent<Rigidbody>() is Rigidbody body && (body.velocity.x != 0 || body.velocity.y != 0 || body.velocity.z != 0)) line += " velocity " + body.velocity;
             Engine.Print(line);
         }

@@ -74,8 +74,6 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 1f, -10f);
 
-        var timerText = Add<TextMesh>("timerText");
-        timerText.gameObject.AddComponent<Animator>();
         var cameraAnimation = Add<Animator>("cameraAnimation").gameObject;
         var animatedObject = new GameObject[5];
         for (int i = 0; i < animatedObject.Length; i++)
@@ -84,7 +82,12 @@ public static class Scenes
         Add<GamePlayController>("GamePlayController", ("cameraAnimation", cameraAnimation), ("animatedObject", animatedObject),
             ("flotingText", flotingText), ("plusOneFloatigText", Prefab("plusOneFloatigText")),
             ("obstacleParticle", Prefab("obstacleParticle")));
-        if (mode != "Sudden") Add<TimeController>("TimeController", ("timerText", timerText));
+        if (mode != "Sudden")
+        {
+            var timerText = Add<TextMesh>("timerText");
+            timerText.gameObject.AddComponent<Animator>();
+            Add<TimeController>("TimeController", ("timerText", timerText));
+        }
 
         var ball = new GameObject("Ball") { tag = "Player" };
         ball.AddComponent<Rigidbody>();

@@ -35,11 +35,13 @@ public class SavedDataTests
     }
 
     [Fact]
-    public void SecondGameControllerAndSoundControllerDestroyThemselves()
+    public void GameAndSoundControllersPersistAndASecondOneDestroysItself()
     {
-        var session = new Session().ToMenu();
+        var session = new Session();
         GameController game = GameController.instance;
         SoundController sound = SoundController.instance;
+        session.ToMenu();
+        Assert.True(game != null && sound != null);
         var copy = new GameObject("copy");
         copy.AddComponent<GameController>();
         var soundCopy = new GameObject("sound copy");
