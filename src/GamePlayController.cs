@@ -422,8 +422,7 @@ public class GamePlayController : MonoBehaviour
         TimeController.instance.AddExtraSeconds();
         GameController.instance.SetTargetScore(GameController.instance.TargetScore);
 
-        // The multiplier resets to 0 while its text shows "1".
-        instance.scoreMultiplier = 0;
+        instance.scoreMultiplier = 1;
         instance.scoreMultiplierText.text = "1";
 
         missionCompletePanel.SetActive(false);
