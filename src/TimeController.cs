@@ -83,9 +83,9 @@ public class TimeController : MonoBehaviour
 
     private void OnEnable()
     {
-        DisplayTime();
         // Each enable starts a fresh 1:00 countdown.
         setTime(1,0);
+        DisplayTime();
     }
 
 
