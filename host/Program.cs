@@ -144,13 +144,16 @@ public static class Program
         Engine.Frame();
     }
 
-    /// <summary>The first active object of that name, or of that name with "(Clone)".</summary>
+    /// <summary>
+    /// The active object of that name, or of that name with "(Clone)"; of several, the last made
+    /// that is not the waiting ball, so that "Ball" is the ball last thrown.
+    /// </summary>
     static GameObject Find(string name)
     {
-        GameObject go = Engine.Objects.FirstOrDefault(o => o.activeSelf && o.name == name)
-            ?? Engine.Objects.FirstOrDefault(o => o.activeSelf && o.name == name + "(Clone)");
-        if (go == null) Engine.Print("no " + name + " in this scene");
-        return go;
+        var found = Engine.Objects.Where(o => o.activeSelf && (o.name == name || o.name == name + "(Clone)")).ToList();
+        if (found.Count > 1) found.Remove(Engine.Objects.LastOrDefault(o => o.activeSelf && o.CompareTag("Player")));
+        if (found.Count == 0) Engine.Print("no " + name + " in this scene");
+        return found.LastOrDefault();
     }
 
     static void Show()
@@ -164,7 +167,7 @@ public static class Program
             if (go.GetComponent<Animator>() is Animator animator && animator.state != "") line += " [" + animator.state + (animator.enabled ? "]" : ", off]");
             if (go.GetComponent<Renderer>() is Renderer renderer && renderer.sharedMaterial != null) line += " material " + renderer.sharedMaterial.name;
             if (go.GetComponent<AudioSource>() is AudioSource source && source.mute) line += " (muted)";
-            if (go.GetComponent<Rigidbody>() is Rigidbody body && (body.velocity.x != 0 || body.velocity.y != 0 || body.velocity.z != 0)) line += " velocity " + body.velocity;
+            if (go.GetComponent<Rigidbody>() is Rigidbody body) line += " at " + go.transform.position + " velocity " + body.velocity;
             Engine.Print(line);
         }
         Engine.Print("  prefs: " + string.Join(", ", Engine.SavedPrefs.OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value)));

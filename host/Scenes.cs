@@ -90,6 +90,7 @@ public static class Scenes
         }
 
         var ball = new GameObject("Ball") { tag = "Player" };
+        ball.transform.position = new Vector3(0f, 1f, 0f);
         ball.AddComponent<Rigidbody>();
         ball.AddComponent<Renderer>();
         ball.AddComponent<Animator>();

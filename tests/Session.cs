@@ -43,6 +43,17 @@ public sealed class Session
 
     public int Pref(string key) => Engine.SavedPrefs.TryGetValue(key, out int value) ? value : -1;
 
+    /// <summary>Touches the waiting ball, swipes it up to the given height and lets go.</summary>
+    public string Throw(int height = 700) => Run("press 540 400", "drag 540 " + height, "release 540 " + height);
+
+    /// <summary>A ball thrown into the hoop, then landing on the surface.</summary>
+    public string Basket() => Throw() + Run("trigger Ball Hoop", "hit Ball Surface");
+
+    /// <summary>A ball thrown past the hoop into the BallDestroyer.</summary>
+    public string Miss() => Throw() + Run("trigger Ball BallDestroyer", "hit Ball Surface");
+
+    public GamePlayController Play => GamePlayController.instance;
+
     /// <summary>From launch to the main menu.</summary>
     public Session ToMenu()
     {
