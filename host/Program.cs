@@ -158,14 +158,15 @@ public static class Program
 
     static void Show()
     {
-        Engine.Print("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", time " + Time.time.ToString("0.00") + ", time scale " + Time.timeScale);
+        Engine.Print("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", time " + Time.time.ToString("0.00") + ", time scale " + Time.timeScale
+            + (RenderSettings.skybox != null ? ", skybox turned " + RenderSettings.skybox.GetFloat("_Rotation").ToString("0.0") + " degrees" : ""));
         foreach (GameObject go in Engine.Objects.Where(o => o.activeSelf))
         {
             string line = "  " + go.name;
             if (go.GetComponent<Text>() is Text text) line += " \"" + text.text + "\"";
             if (go.GetComponent<TextMesh>() is TextMesh mesh) line += " \"" + mesh.text + "\"";
             if (go.GetComponent<Animator>() is Animator animator && animator.state != "") line += " [" + animator.state + (animator.enabled ? "]" : ", off]");
-            if (go.GetComponent<Renderer>() is Renderer renderer && renderer.sharedMaterial != null) line += " material " + renderer.sharedMaterial.name;
+            if (go.GetComponent<Renderer>() is Renderer renderer && renderer.sharedMaterial != null) line += " material " + renderer.sharedMaterial.name + " " + renderer.sharedMaterial.color;
             if (go.GetComponent<AudioSource>() is AudioSource source && source.mute) line += " (muted)";
             if (go.GetComponent<Rigidbody>() is Rigidbody body) line += " at " + go.transform.position + " velocity " + body.velocity;
             Engine.Print(line);
