@@ -8,16 +8,7 @@ namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; }
-        public int Height { get; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public class AdRequest
@@ -28,10 +19,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class BannerView
     {

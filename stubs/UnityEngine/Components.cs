@@ -30,10 +30,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
 
-        /// <summary>A force applied over one physics step, as ForceMode.Force does.</summary>
-        public void AddForce(Vector3 force) => velocity = velocity + force * (Engine.FrameTime / mass);
+        /// <summary>A force applied to a mass of 1 over one physics step, as ForceMode.Force does.</summary>
+        public void AddForce(Vector3 force) => velocity = velocity + force * Engine.FrameTime;
     }
 
     public class ConstantForce : Behaviour
@@ -113,13 +112,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() =>
-            new Scene { name = Engine.activeScene, buildIndex = Engine.sceneNames.IndexOf(Engine.activeScene) };
+            new Scene { name = Engine.activeScene };
 
         /// <summary>The scene replaces the current one at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);

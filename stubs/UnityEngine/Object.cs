@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other is null && !Alive(this);
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
 

@@ -96,7 +96,6 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float time => (float)Engine.time;
-        public static float deltaTime => Engine.FrameTime * timeScale;
     }
 
     public static class Input
