@@ -58,7 +58,7 @@ public static class Program
                 Engine.Frame();
                 break;
             case "press" or "drag" or "release" when words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float y):
-                GameObject ball = Engine.Objects.LastOrDefault(o => o.activeSelf && o.CompareTag("Player"));
+                GameObject ball = WaitingBall();
                 if (ball == null) Engine.Print("no ball is waiting");
                 else Engine.Pointer(ball, words[0] == "press" ? "OnMouseDown" : words[0] == "drag" ? "OnMouseDrag" : "OnMouseUp", x, y);
                 break;
@@ -151,10 +151,13 @@ public static class Program
     static GameObject Find(string name)
     {
         var found = Engine.Objects.Where(o => o.activeSelf && (o.name == name || o.name == name + "(Clone)")).ToList();
-        if (found.Count > 1) found.Remove(Engine.Objects.LastOrDefault(o => o.activeSelf && o.CompareTag("Player")));
+        if (found.Count > 1) found.Remove(WaitingBall());
         if (found.Count == 0) Engine.Print("no " + name + " in this scene");
         return found.LastOrDefault();
     }
+
+    /// <summary>The ball last spawned, which waits to be thrown.</summary>
+    static GameObject WaitingBall() => Engine.Objects.LastOrDefault(o => o.activeSelf && o.CompareTag("Player"));
 
     static void Show()
     {
