@@ -36,7 +36,10 @@ public static class Scenes
     static void Splash()
     {
         Add<GameController>("GameController");
-        Add<SoundController>("SoundController");
+        var sound = Add<SoundController>("SoundController");
+        // In Unity the sources sit under the SoundController's object and live on with it.
+        foreach (FieldInfo f in typeof(SoundController).GetFields())
+            if (f.GetValue(sound) is AudioSource source) UnityEngine.Object.DontDestroyOnLoad(source);
         Add<SplashScript>("SplashScript");
         Add<BannerAdScript>("BannerAd");
     }

@@ -29,6 +29,7 @@ public class MenuTests
         session.Run("tap SoundButtonChangeMenu", "tap MusicButtonChangeMenu", "wait 0.1");
         Assert.False(SoundController.instance.menu.mute);
         session.ToPlay("WorldOneTime");
+        Assert.True(SoundController.instance.menu && SoundController.instance.timerMode);
         Assert.False(SoundController.instance.timerMode.mute);
         Assert.True(SoundController.instance.challangeMode.mute && SoundController.instance.suddenMode.mute && SoundController.instance.menu.mute);
     }
