@@ -32,6 +32,7 @@ public class PlayerController : MonoBehaviour
     private bool isOne;
     private bool isTwo;
     private bool isThree;
+    private bool isThrown;
     // Use this for initialization
     void Start()
     {
@@ -115,11 +116,11 @@ public class PlayerController : MonoBehaviour
             // frame.
             if (transform.position.x < TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, 4); //Backspin
+                transform.Rotate(0, 0, 4); //Backspin
             }
             else if (transform.position.x > TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, -4); //Topspin
+                transform.Rotate(0, 0, -4); //Topspin
             }
 
             TempX = transform.position.x;
@@ -135,7 +136,7 @@ public class PlayerController : MonoBehaviour
 
     private void OnMouseUp()
     {
-        if (ThrowStarted && !GamePlayController.instance.isPause && !GamePlayController.instance.isStop)
+        if (ThrowStarted && !isThrown && !GamePlayController.instance.isPause && !GamePlayController.instance.isStop)
         {
             ThrowBall();
         }
@@ -148,17 +149,19 @@ public class PlayerController : MonoBehaviour
         if (!GamePlayController.instance.isPause && !GamePlayController.instance.isPause && !GamePlayController.instance.isMissionComplete)
         {
 
+            isThrown = true;
             SoundController.instance.ballThrow.Play();
 
             endPos = Input.mousePosition;
             endPos.z = transform.position.z - Camera.main.transform.position.z;
+            startPos = Camera.main.ScreenToWorldPoint(new Vector3(touchStart.x, touchStart.y, endPos.z));
             endPos = Camera.main.ScreenToWorldPoint(endPos);
-            // startPos is never assigned here, so it stays (0,0,0) and the force is the release
-            // point's world position. Only x survives, because z and y are overwritten next.
+            // The force is the swipe from where the throw started to the release point. z is
+            // overwritten next, and y too once a band flag is set.
             force = endPos - startPos;
             force.z = 4f;
 
-            // If no band flag has been set, y keeps the world y of the release point.
+            // If no band flag has been set, y keeps the swipe's world height.
             if (isOne)
             {
                 force.y = 0.1f;

@@ -50,6 +50,17 @@ public class PlayTests
             Assert.Equal(new Vector3(0f, lift * 180f * 0.02f, 4f * 180f * 0.02f).ToString(), ball.GetComponent<Rigidbody>().velocity.ToString());
             Assert.NotSame(ball, Engine.Objects.Last(o => o.CompareTag("Player")));
         }
+
+        int balls = Engine.Objects.Count(o => o.CompareTag("Player"));
+        Engine.Pointer(ball, "OnMouseDown", 540, 1000);
+        Engine.Pointer(ball, "OnMouseUp", 540, 1000);
+        Assert.Equal(new Vector3(0f, 2.8f * 180f * 0.02f, 4f * 180f * 0.02f).ToString(), ball.GetComponent<Rigidbody>().velocity.ToString());
+        Assert.Equal(balls, Engine.Objects.Count(o => o.CompareTag("Player")));
+
+        ball = Engine.Objects.Last(o => o.CompareTag("Player"));
+        session.Run("press 540 400", "drag 900 700", "release 800 900");
+        Assert.Equal(3f, ball.transform.position.x);
+        Assert.Equal(-1f * 180f * 0.02f, ball.GetComponent<Rigidbody>().velocity.x, 0.001);
     }
 
     [Fact]
