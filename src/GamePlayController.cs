@@ -295,8 +295,8 @@ public class GamePlayController : MonoBehaviour
     //ADD TIME
     public void AddTime()
     {
-        // Needs strictly more than 30 coins, so a balance of exactly 30 shows the error message.
-        if (playCoin > 30)
+        // Needs at least the 30 coins it costs; a smaller balance shows the error message.
+        if (playCoin >= 30)
         {
             SoundController.instance.buttonClick.Play();
             playCoin = playCoin - 30;
