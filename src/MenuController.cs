@@ -418,6 +418,9 @@ public class MenuController : MonoBehaviour
             AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass jo = new AndroidJavaClass("com.share.unityplugin.ShareGame");
             jo.CallStatic("ShareLink", currentActivity, title, textToSend);
+            jo.Dispose();
+            currentActivity.Dispose();
+            jc.Dispose();
         }
     }
 }

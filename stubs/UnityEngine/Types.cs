@@ -171,11 +171,14 @@ namespace UnityEngine
     }
 
     /// <summary>The Android Java bridge: a static call is printed instead of reaching Java.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         protected readonly string className;
 
         public AndroidJavaObject(string className) => this.className = className;
+
+        /// <summary>No Java reference is held here, so there is nothing to release.</summary>
+        public void Dispose() { }
 
         public override string ToString() => className;
     }
