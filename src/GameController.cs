@@ -84,7 +84,6 @@ public class GameController : MonoBehaviour
             PlayerPrefs.SetInt(WORLD_FOUR, 0);
             PlayerPrefs.SetInt(WORLD_FIVE, 0);
             PlayerPrefs.SetInt(WORLD_SIX, 0);
-            PlayerPrefs.SetInt(SELECTED_BALL, 0);
             // Writing the marker last means the reset block is skipped on later launches.
             PlayerPrefs.SetInt("GameKey98", 0);
             return;
@@ -170,7 +169,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// Stores the given score under the SCORE key.
     /// </summary>
-    public void Setcore(int score)
+    public void SetScore(int score)
     {
         PlayerPrefs.SetInt(SCORE, score);
     }
@@ -179,16 +178,16 @@ public class GameController : MonoBehaviour
     {
         return PlayerPrefs.GetInt(SCORE);
     }
-    public void SetTargetScore(int tagetScore)
+    public void SetTargetScore(int targetScore)
     {
-        PlayerPrefs.SetInt(TARGET_SCORE, tagetScore);
+        PlayerPrefs.SetInt(TARGET_SCORE, targetScore);
     }
 
     /// <summary>
     /// Returns the target score saved by SetTargetScore, which NextMission uses as the base for the
     /// next level.
     /// </summary>
-    public int GetTaregetScore()
+    public int GetTargetScore()
     {
         return PlayerPrefs.GetInt(TARGET_SCORE);
     }

@@ -416,7 +416,7 @@ public class GamePlayController : MonoBehaviour
         HoopController.instance.ballCount = 0;
         // The next target is the saved target plus 10, e.g. 20 becomes 30 at level 2 and 40 at
         // level 3.
-        GameController.instance.TargetScore = GameController.instance.GetTaregetScore();
+        GameController.instance.TargetScore = GameController.instance.GetTargetScore();
         GameController.instance.TargetScore = GameController.instance.TargetScore + 10;
         GameController.instance.Level = GameController.instance.Level + 1;
         TimeController.instance.AddExtraSeconds();
