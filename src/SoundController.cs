@@ -17,7 +17,7 @@ public class SoundController : MonoBehaviour
     //Unity Functions*************************************************************
     private void Awake()
     {
-        MakeSingleTone();
+        MakeSingleton();
     }
 
     /// <summary>
@@ -224,7 +224,7 @@ public class SoundController : MonoBehaviour
     /// The first instance survives scene loads. Any later copy destroys its whole GameObject, so
     /// every component on that object goes with it.
     /// </summary>
-    private void MakeSingleTone()
+    private void MakeSingleton()
     {
         if (instance != null)
         {
