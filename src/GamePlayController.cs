@@ -446,11 +446,11 @@ public class GamePlayController : MonoBehaviour
 
     public void StartAnimatedColorOfObject()
     {
-        animatedObject[0].GetComponent<Renderer>().material.color = new Color((float)0, (float)0, (float)0);
-        animatedObject[1].GetComponent<Renderer>().material.color = new Color((float)0, (float)0, (float)0);
-        animatedObject[2].GetComponent<Renderer>().material.color = new Color((float)0, (float)0, (float)0);
-        animatedObject[3].GetComponent<Renderer>().material.color = new Color((float)0, (float)0, (float)0);
-        animatedObject[4].GetComponent<Renderer>().material.color = new Color((float)0, (float)0, (float)0);
+        animatedObject[0].GetComponent<Renderer>().material.color = new Color(0, 0, 0);
+        animatedObject[1].GetComponent<Renderer>().material.color = new Color(0, 0, 0);
+        animatedObject[2].GetComponent<Renderer>().material.color = new Color(0, 0, 0);
+        animatedObject[3].GetComponent<Renderer>().material.color = new Color(0, 0, 0);
+        animatedObject[4].GetComponent<Renderer>().material.color = new Color(0, 0, 0);
     }
 
     IEnumerator WaitForMissionPanel()

@@ -28,20 +28,20 @@ public class HoopController : MonoBehaviour
                 SoundController.instance.perfect.Play();
                 // Floating text entries 0 to 2 match counts 3, 6 and 9, and each copy is destroyed
                 // after 1 second.
-                GameObject plusOneFloatigText = (GameObject)Instantiate(GamePlayController.instance.flotingText[0], gameObject.transform.position, Quaternion.identity);
-                Destroy(plusOneFloatigText, 1f);
+                GameObject floatingText = Instantiate(GamePlayController.instance.flotingText[0], gameObject.transform.position, Quaternion.identity);
+                Destroy(floatingText, 1f);
             }
             if (ballCount == 6)
             {
                 SoundController.instance.excellent.Play();
-                GameObject plusOneFloatigText = (GameObject)Instantiate(GamePlayController.instance.flotingText[1], gameObject.transform.position, Quaternion.identity);
-                Destroy(plusOneFloatigText, 1f);
+                GameObject floatingText = Instantiate(GamePlayController.instance.flotingText[1], gameObject.transform.position, Quaternion.identity);
+                Destroy(floatingText, 1f);
             }
             if (ballCount == 9)
             {
                 SoundController.instance.awesome.Play();
-                GameObject plusOneFloatigText = (GameObject)Instantiate(GamePlayController.instance.flotingText[2], gameObject.transform.position, Quaternion.identity);
-                Destroy(plusOneFloatigText, 1f);
+                GameObject floatingText = Instantiate(GamePlayController.instance.flotingText[2], gameObject.transform.position, Quaternion.identity);
+                Destroy(floatingText, 1f);
             }
         }
     }

@@ -22,11 +22,11 @@ public class ObstacleController : MonoBehaviour
         {
             // The int overload excludes the upper bound, so the result is 0 to 2; the obstalce
             // array needs at least three entries.
-            int rendIndx = Random.Range(0, 3);
-            GameObject temObs = Instantiate(obstalce[rendIndx], transform.position, Quaternion.identity);
-            temObs.GetComponent<Rigidbody>().velocity = new Vector3(10, 30, 0);
+            int randomIndex = Random.Range(0, 3);
+            GameObject obstacle = Instantiate(obstalce[randomIndex], transform.position, Quaternion.identity);
+            obstacle.GetComponent<Rigidbody>().velocity = new Vector3(10, 30, 0);
             // Removed after 1.5 s whether or not it is hit.
-            Destroy(temObs.gameObject, 1.5f);
+            Destroy(obstacle, 1.5f);
         }
     }
 }

@@ -79,7 +79,7 @@ public class SpwanController : MonoBehaviour
 
         // The material is set on Player before cloning so the copy carries it. The clone is not
         // kept.
-        GameObject temp = Instantiate(Player);
+        Instantiate(Player);
 
     }
 }

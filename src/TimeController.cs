@@ -181,8 +181,7 @@ public class TimeController : MonoBehaviour
     //Display time on screen************************
     private void DisplayTime()
     {
-        string text = string.Format("{0:00}:{1:00}", minute, second);
-        timerText.text = text;
+        timerText.text = string.Format("{0:00}:{1:00}", minute, second);
     }
 
     // Add Extra Seconds recived from Addvitisment**********
@@ -190,8 +189,7 @@ public class TimeController : MonoBehaviour
     {
         // Integer Range excludes the max, so 30 to 49 seconds are added. Example: 0:45 + 40 = 85,
         // shown as 01:25. One carry is enough since second stays below 120.
-        int rendom = UnityEngine.Random.Range(30, 50);
-        second = second + rendom;
+        second = second + UnityEngine.Random.Range(30, 50);
         if (second >= 60)
         {
             minute++;
