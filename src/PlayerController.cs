@@ -13,7 +13,7 @@ public class PlayerController : MonoBehaviour
     private Vector3 endPos;
     private Vector3 force;
 
-    private float TempX;
+    private float previousX;
     private float BallInitY;
     public float InitialMousePosY;
     private float factor = 180f;
@@ -114,16 +114,16 @@ public class PlayerController : MonoBehaviour
 
             // Spin direction follows the drag direction relative to the x position of the previous
             // frame.
-            if (transform.position.x < TempX)
+            if (transform.position.x < previousX)
             {
                 transform.Rotate(0, 0, 4); //Backspin
             }
-            else if (transform.position.x > TempX)
+            else if (transform.position.x > previousX)
             {
                 transform.Rotate(0, 0, -4); //Topspin
             }
 
-            TempX = transform.position.x;
+            previousX = transform.position.x;
 
             if (Input.mousePosition.y > InitialMousePosY)
             {
@@ -146,7 +146,7 @@ public class PlayerController : MonoBehaviour
     {
         // Also guards against a throw after the mission has completed, which OnMouseUp does not
         // check.
-        if (!GamePlayController.instance.isPause && !GamePlayController.instance.isPause && !GamePlayController.instance.isMissionComplete)
+        if (!GamePlayController.instance.isPause && !GamePlayController.instance.isMissionComplete)
         {
 
             isThrown = true;
@@ -226,8 +226,8 @@ public class PlayerController : MonoBehaviour
         if (target.gameObject.CompareTag("Obstacle"))
         {
             SoundController.instance.explosion.Play();
-            GameObject temParticle = Instantiate(GamePlayController.instance.obstacleParticle, gameObject.transform.position, Quaternion.identity);
-            Destroy(temParticle, 1);
+            GameObject explosionParticle = Instantiate(GamePlayController.instance.obstacleParticle, gameObject.transform.position, Quaternion.identity);
+            Destroy(explosionParticle, 1);
             Destroy(target.gameObject);
             // The ball is destroyed on contact, so it never reaches the destroyer trigger and
             // costs no life or multiplier.
@@ -252,8 +252,8 @@ public class PlayerController : MonoBehaviour
                 GamePlayController.instance.score += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.dummyScore += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.scoreText.text = "" + GamePlayController.instance.score;
-                GameObject temParticle = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
-                Destroy(temParticle, .5f);
+                GameObject plusOneText = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
+                Destroy(plusOneText, .5f);
                 GamePlayController.instance.scoreMultiplier += 1;
                 GamePlayController.instance.scoreMultiplierText.text = "" + GamePlayController.instance.scoreMultiplier;
                 // dummyScore builds up points toward a coin. At 5 or more one coin is added and
@@ -306,8 +306,8 @@ public class PlayerController : MonoBehaviour
                 GamePlayController.instance.score += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.dummyScore += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.scoreText.text = "" + GamePlayController.instance.score;
-                GameObject temParticle = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
-                Destroy(temParticle, .5f);
+                GameObject plusOneText = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
+                Destroy(plusOneText, .5f);
                 GamePlayController.instance.scoreMultiplier += 1;
                 GamePlayController.instance.scoreMultiplierText.text = "" + GamePlayController.instance.scoreMultiplier;
                 if (GamePlayController.instance.dummyScore >= 5)
@@ -344,8 +344,8 @@ public class PlayerController : MonoBehaviour
                 GamePlayController.instance.headerLight.SetActive(true);
                 GamePlayController.instance.HeaderBorder.SetActive(true);
                 GamePlayController.instance.hoopAnimation.Play("HoopBounce");
-                GameObject temParticle = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
-                Destroy(temParticle, .5f);
+                GameObject plusOneText = Instantiate(GamePlayController.instance.plusOneFloatigText, gameObject.transform.position, Quaternion.identity);
+                Destroy(plusOneText, .5f);
                 GamePlayController.instance.score += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.dummyScore += GamePlayController.instance.scoreMultiplier;
                 GamePlayController.instance.scoreText.text = "" + GamePlayController.instance.score;
@@ -394,13 +394,12 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter hides the component's gameObject; whichever object is passed in is destroyed 1
-    /// s after it lands.
+    /// The ball passed in is destroyed 1 s after it lands.
     /// </summary>
-    IEnumerator WaitForStopBallDestroy(GameObject gameObject)
+    IEnumerator WaitForStopBallDestroy(GameObject ball)
     {
         yield return new WaitForSeconds(1);
-        Destroy(gameObject);
+        Destroy(ball);
     }
 
     IEnumerator WaitForStopBallStartAnimation()
