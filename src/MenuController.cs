@@ -261,9 +261,9 @@ public class MenuController : MonoBehaviour
         }
         else
         {
-            int indx = PlayerPrefs.GetInt("IsRateUs") - 1;
+            int rateIndex = PlayerPrefs.GetInt("IsRateUs") - 1;
             Debug.Log("Rate Index : " + PlayerPrefs.GetInt("IsRateUs"));
-            if (indx == 0)
+            if (rateIndex == 0)
             {
                 PlayerPrefs.SetInt("IsRateUs", 3);
                 if (!PlayerPrefs.HasKey("RateUsPerform"))
@@ -277,9 +277,9 @@ public class MenuController : MonoBehaviour
             }
             else
             {
-                // A stored value of 0 or less would give indx of -1 or lower, which never equals
-                // 0, so the dialog would not appear again until the key is reset.
-                PlayerPrefs.SetInt("IsRateUs", indx);
+                // A stored value of 0 or less would give rateIndex of -1 or lower, which never
+                // equals 0, so the dialog would not appear again until the key is reset.
+                PlayerPrefs.SetInt("IsRateUs", rateIndex);
                 InterstitialAdForPlay.instance.ShowInterstitial(0);
             }
         }
@@ -414,13 +414,13 @@ public class MenuController : MonoBehaviour
         // Editor.
         if (!Application.isEditor)
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass jo = new AndroidJavaClass("com.share.unityplugin.ShareGame");
-            jo.CallStatic("ShareLink", currentActivity, title, textToSend);
-            jo.Dispose();
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass sharePlugin = new AndroidJavaClass("com.share.unityplugin.ShareGame");
+            sharePlugin.CallStatic("ShareLink", currentActivity, title, textToSend);
+            sharePlugin.Dispose();
             currentActivity.Dispose();
-            jc.Dispose();
+            unityPlayer.Dispose();
         }
     }
 }

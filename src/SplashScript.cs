@@ -9,12 +9,12 @@ using UnityEngine.UI;
 public class SplashScript : MonoBehaviour
 {
     [SerializeField] private Text dotOne;
-    private bool isAdLoad;
+    private bool isMenuLoad;
     private float amount=0f;
 
     void Start()
     {
-        isAdLoad = false;
+        isMenuLoad = false;
     }
 
     void FixedUpdate()
@@ -25,9 +25,9 @@ public class SplashScript : MonoBehaviour
         float barAmount = Mathf.Clamp01(amount / 0.9f);
         // The "####" format prints nothing for zero, so the first frames show only "%".
         dotOne.text = (barAmount * 100).ToString("####") + "%";
-        if (amount > 0.9 && !isAdLoad)
+        if (amount > 0.9 && !isMenuLoad)
         {
-            isAdLoad = true;
+            isMenuLoad = true;
             SceneManager.LoadScene("MainMenu");
         }
     }

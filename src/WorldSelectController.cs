@@ -11,11 +11,11 @@ public class WorldSelectController : MonoBehaviour {
     /// <summary>
     /// Index of the shown world, kept in 0 to 5 by Next and Back; starts at 0.
     /// </summary>
-    private int WorldImageCount;
+    private int worldIndex;
 	// Use this for initialization
 	void Start () {
         // The index starts at 0, so Start shows only the first world.
-        if (WorldImageCount == 0)
+        if (worldIndex == 0)
         {
             worldObject[0].SetActive(true);
             worldObject[1].SetActive(false);
@@ -31,13 +31,13 @@ public class WorldSelectController : MonoBehaviour {
         // the index does not move.
         SoundController.instance.buttonClick.Play();
         // Stops at the last world; pressing Next there re-applies the same panel.
-        if (WorldImageCount < 5)
+        if (worldIndex < 5)
             {
-            WorldImageCount++;
+            worldIndex++;
             }
         // Every branch sets all six panels, so exactly one stays active whatever was active
         // before.
-        if (WorldImageCount == 0)
+        if (worldIndex == 0)
         {
             worldObject[0].SetActive(true);
             worldObject[1].SetActive(false);
@@ -46,7 +46,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 1)
+        else if (worldIndex == 1)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(true);
@@ -55,7 +55,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 2)
+        else if (worldIndex == 2)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -65,7 +65,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[5].SetActive(false);
 
         }
-        else if (WorldImageCount == 3)
+        else if (worldIndex == 3)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -74,7 +74,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 4)
+        else if (worldIndex == 4)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -83,7 +83,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(true);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 5)
+        else if (worldIndex == 5)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -97,12 +97,12 @@ public class WorldSelectController : MonoBehaviour {
     {
         SoundController.instance.buttonClick.Play();
         // Stops at the first world.
-        if (WorldImageCount > 0)
+        if (worldIndex > 0)
         {
-            WorldImageCount--;
+            worldIndex--;
         }
         // Same panel table as in Next; both must change together when a world is added.
-        if (WorldImageCount == 0)
+        if (worldIndex == 0)
         {
             worldObject[0].SetActive(true);
             worldObject[1].SetActive(false);
@@ -111,7 +111,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 1)
+        else if (worldIndex == 1)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(true);
@@ -120,7 +120,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 2)
+        else if (worldIndex == 2)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -130,7 +130,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[5].SetActive(false);
 
         }
-        else if (WorldImageCount == 3)
+        else if (worldIndex == 3)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -139,7 +139,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(false);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 4)
+        else if (worldIndex == 4)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
@@ -148,7 +148,7 @@ public class WorldSelectController : MonoBehaviour {
             worldObject[4].SetActive(true);
             worldObject[5].SetActive(false);
         }
-        else if (WorldImageCount == 5)
+        else if (worldIndex == 5)
         {
             worldObject[0].SetActive(false);
             worldObject[1].SetActive(false);
